@@ -100,7 +100,6 @@ namespace Talrofen.Bvets.SanYingControllerInterface.Tests
         public void Dispose()
         {
             Device.Dispose();
-            Console.SetIn(new StringReader(string.Empty));
         }
     }
 }
