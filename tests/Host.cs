@@ -7,9 +7,22 @@ using Xunit;
 // The tests share SanYingControllerInterface.Setting and Console.In, which feeds the stand-in
 // controller.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
+[assembly: AssemblyFixture(typeof(Talrofen.Bvets.SanYingControllerInterface.Tests.TimerSetUp))]
 
 namespace Talrofen.Bvets.SanYingControllerInterface.Tests
 {
+    /// <summary>
+    /// Sets up the runtime's timers before the tests. The runner starts a timer on a pool thread
+    /// as the process exits, and Mono aborts when the timer class is first set up that late.
+    /// </summary>
+    public sealed class TimerSetUp
+    {
+        public TimerSetUp()
+        {
+            System.Threading.Tasks.Task.Delay(1).Wait();
+        }
+    }
+
     /// <summary>
     /// Drives the plug-in as the host simulator does, and records the events it raises.
     /// </summary>
