@@ -37,19 +37,16 @@ namespace Talrofen.Bvets.SanYingControllerInterface.Tests
 
         public readonly List<string> Events = new List<string>();
 
-        public readonly string Folder;
-
         /// <summary>
         /// Load the settings of a folder (a new empty one by default) and set the train's range.
         /// </summary>
         public Host(int power = 5, int brake = 9, string folder = null)
         {
-            Folder = folder ?? NewFolder();
             Console.SetIn(new StringReader(string.Empty));
             Device.LeverMoved += (sender, e) => Events.Add("LeverMoved " + e.Axis + " " + e.Value);
             Device.KeyDown += (sender, e) => Events.Add("KeyDown " + e.Axis + " " + e.Value);
             Device.KeyUp += (sender, e) => Events.Add("KeyUp " + e.Axis + " " + e.Value);
-            Device.Load(Folder);
+            Device.Load(folder ?? NewFolder());
             Device.SetAxisRanges(new[] { new[] { -1, 1 }, new[] { 0, power }, new[] { 0, brake }, new[] { -brake, power } });
         }
 
