@@ -130,7 +130,7 @@ namespace Talrofen.Bvets.SanYingControllerInterface
                         device.Acquire();
                         return;
                     }
-                    else { device = null; }
+                    else { device.Dispose(); device = null; }
                 }
             }
         }
@@ -582,10 +582,10 @@ namespace Talrofen.Bvets.SanYingControllerInterface
         /// </summary>
         public void Dispose()
         {
-            // The device is unacquired but not disposed here.
             if (this.device != null)
             {
                 device.Unacquire();
+                device.Dispose();
             }
             if (this.sdlHandle != IntPtr.Zero)
             {
