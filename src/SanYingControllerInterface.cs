@@ -14,7 +14,7 @@ namespace Talrofen.Bvets.SanYingControllerInterface
     public class SanYingControllerInterface : IInputDevice
     {
         // for Microsoft.DirectX.DirectInput
-        private IntPtr sdlHandle = IntPtr.Zero;
+        private IntPtr windowHandle = IntPtr.Zero;
 
         // Settings.
         public static Settings Setting = null;
@@ -125,7 +125,7 @@ namespace Talrofen.Bvets.SanYingControllerInterface
                     {
                         // Non-exclusive background access lets the controller keep being read
                         // while the window does not have focus.
-                        device.SetCooperativeLevel(this.sdlHandle, CooperativeLevelFlags.NonExclusive | CooperativeLevelFlags.Background);
+                        device.SetCooperativeLevel(this.windowHandle, CooperativeLevelFlags.NonExclusive | CooperativeLevelFlags.Background);
                         device.SetDataFormat(DeviceDataFormat.Joystick);
                         device.Acquire();
                         return;
@@ -587,9 +587,9 @@ namespace Talrofen.Bvets.SanYingControllerInterface
                 device.Unacquire();
                 device.Dispose();
             }
-            if (this.sdlHandle != IntPtr.Zero)
+            if (this.windowHandle != IntPtr.Zero)
             {
-                this.sdlHandle = System.IntPtr.Zero;
+                this.windowHandle = System.IntPtr.Zero;
             }
             // Settings are saved on shutdown, so changes made in the dialog persist only after a
             // Dispose.
