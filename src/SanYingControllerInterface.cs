@@ -398,19 +398,19 @@ namespace Talrofen.Bvets.SanYingControllerInterface
             previousHandleCommand = handleCommand;
 
             // 制動弁
-            NotchDefinition nd1 = BrakeNotchList.Find(
+            NotchDefinition brakeNotchDefinition = BrakeNotchList.Find(
                 delegate(NotchDefinition x) { return x.LowerBound <= handleCommand && x.UpperBound > handleCommand; });
-            if (nd1 != null)
+            if (brakeNotchDefinition != null)
             {
-                this.OnBrakeNotchMoved(3, nd1.Notch);
+                this.OnBrakeNotchMoved(3, brakeNotchDefinition.Notch);
             }
 
             // 力行弁
-            NotchDefinition nd2 = PowerNotchList.Find(
+            NotchDefinition powerNotchDefinition = PowerNotchList.Find(
                 delegate(NotchDefinition x) { return x.LowerBound <= handleCommand && x.UpperBound > handleCommand; });
-            if (nd2 != null)
+            if (powerNotchDefinition != null)
             {
-                this.OnPowerNotchMoved(3, nd2.Notch);
+                this.OnPowerNotchMoved(3, powerNotchDefinition.Notch);
             }
 
             // 逆転機
