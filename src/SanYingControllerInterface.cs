@@ -428,22 +428,9 @@ namespace Talrofen.Bvets.SanYingControllerInterface
             }
 			
             //ボタン設定
-            byte buttonData1 = buttonstates[0];
-
-			byte buttonData2 = buttonstates[1];
-
-			byte buttonData3 = buttonstates[2];
-
-			byte buttonData4 = buttonstates[3];
-
-			byte buttonData5 = buttonstates[4];
-
-			byte buttonData6 = buttonstates[5];
-
-
 			// Edge detection: KeyDown fires once per press and KeyUp once per release. Byte values
 			// other than 0 or 128 are ignored.
-			switch ((ButtonEvent)buttonData1)
+			switch ((ButtonEvent)buttonstates[0])
 			{
 				case ButtonEvent.Pressed:
 					if (currentButton1 == 0)
@@ -465,7 +452,7 @@ namespace Talrofen.Bvets.SanYingControllerInterface
 			}
 
 
-			switch ((ButtonEvent)buttonData2)
+			switch ((ButtonEvent)buttonstates[1])
 			{
 				case ButtonEvent.Pressed:
 					if (currentButton2 == 0)
@@ -484,7 +471,7 @@ namespace Talrofen.Bvets.SanYingControllerInterface
 				default:
 					break;
 			}
-			switch ((ButtonEvent)buttonData3)
+			switch ((ButtonEvent)buttonstates[2])
 			{
 				case ButtonEvent.Pressed:
 					if (currentButton3 == 0)
@@ -504,7 +491,7 @@ namespace Talrofen.Bvets.SanYingControllerInterface
 					break;
 			}
 
-			switch ((ButtonEvent)buttonData4)
+			switch ((ButtonEvent)buttonstates[3])
 			{
 				case ButtonEvent.Pressed:
 					if (currentButton4 == 0)
@@ -524,7 +511,7 @@ namespace Talrofen.Bvets.SanYingControllerInterface
 					break;
 			}
 
-			switch ((ButtonEvent)buttonData5)
+			switch ((ButtonEvent)buttonstates[4])
 			{
 				case ButtonEvent.Pressed:
 					if (currentButton5 == 0)
@@ -544,7 +531,7 @@ namespace Talrofen.Bvets.SanYingControllerInterface
 					break;
 			}
 
-			switch ((ButtonEvent)buttonData6)
+			switch ((ButtonEvent)buttonstates[5])
 			{
 				case ButtonEvent.Pressed:
 					if (currentButton6 == 0)
