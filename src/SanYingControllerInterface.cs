@@ -170,7 +170,7 @@ namespace Talrofen.Bvets.SanYingControllerInterface
                         {
                             // Stretches controller notches 1..5 over train notches 1..max. With
                             // max = 8: 7/4·(n-1) rounded, plus 1, gives 1, 3, 5, 6, 8.
-                            inputPowerNotch = (int)Math.Round(((double)(this.trainMaxPowerNotch - 1)) / ((double)(ControllerMaxPowerNotch - 1)) * (inputPowerNotch - 1), MidpointRounding.AwayFromZero) + 1;
+                            inputPowerNotch = (int)Math.Round(((double)(this.trainMaxPowerNotch - 1)) / (ControllerMaxPowerNotch - 1) * (inputPowerNotch - 1), MidpointRounding.AwayFromZero) + 1;
                         }
                         else
                         {
@@ -190,7 +190,7 @@ namespace Talrofen.Bvets.SanYingControllerInterface
                     {
                         // The same stretch with no size check, so a train with fewer than 5
                         // notches is compressed too. With max = 3: n = 2 gives round(0.5) + 1 = 2.
-                        inputPowerNotch = (int)Math.Round(((double)(this.trainMaxPowerNotch - 1)) / ((double)(ControllerMaxPowerNotch - 1)) * (inputPowerNotch - 1), MidpointRounding.AwayFromZero) + 1;
+                        inputPowerNotch = (int)Math.Round(((double)(this.trainMaxPowerNotch - 1)) / (ControllerMaxPowerNotch - 1) * (inputPowerNotch - 1), MidpointRounding.AwayFromZero) + 1;
                     }
                     else if (inputPowerNotch == 0)
                     {
